@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class OnFinish : MonoBehaviour {
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.tag == "Player")
+        {
+            GamePlayUI.instance.LevelCompleteFtn();
+           // Unlock count is stored per saved "Crop" value; a missing key reads 0.
+           PlayerPrefs.SetInt("UnlockLevels" + PlayerPrefs.GetString("Crop"), PlayerPrefs.GetInt("UnlockLevels" + PlayerPrefs.GetString("Crop")) + 1);
+
+        }
+    }
+
+}
