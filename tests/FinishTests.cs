@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+public class FinishTests : Screen
+{
+    [Fact]
+    public void OnlyThePlayerFinishesTheLevel()
+    {
+        PlayerPrefs.SetString("Crop", "rice");
+        PlayerPrefs.SetInt("UnlockLevelsrice", 2);
+        Engine.Load(Scenes.Level);
+        var finish = Find("finish");
+
+        Engine.Trigger(finish, Collider("Enemy"));
+        Assert.False(GamePlayUI.instance.levelCompletePanel.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(2, PlayerPrefs.GetInt("UnlockLevelsrice"));
+
+        Engine.Trigger(finish, Collider("Player"));
+        Assert.True(GamePlayUI.instance.levelCompletePanel.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevelsrice"));
+    }
+
+    static Collider Collider(string tag) => new GameObject(tag) { tag = tag }.AddComponent<Collider>();
+}
