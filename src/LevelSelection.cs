@@ -134,6 +134,7 @@ public class LevelSelection : MonoBehaviour {
 	public void animsDelay()
 	{
 		for (int i = 0; i < uiAnims.Length; i++) {
+			uiAnims [i].enabled = true;
 		}
 	}
 
@@ -189,9 +190,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void openWatchVideoDlg()
 	{
-		// The callback passed here is unlockPurchased, so a finished video unlocks every level of
-		// the crop, not just the next one as onRewardedVideoSuccess would.
-		CytarenSdk.ShowVideoAd(unlockPurchased);
+		CytarenSdk.ShowVideoAd(onRewardedVideoSuccess);
 		levelsDlg.SetActive (false);
 		ButtonClick.instance.ClickSoundPlay();
 		if(PlayerPrefs.GetString("adsShow") != "false")
@@ -267,8 +266,8 @@ public class LevelSelection : MonoBehaviour {
 
 	public void prevBtnFtn()
 	{
-		// This lets counte drop to 0. updateLevels only acts on 1, 2 and 3.
-		if (counte > 0) {
+		// This stops at page 1, as nextBtnFtn stops at page 3.
+		if (counte > 1) {
 			counte = counte - 1;
 			updateLevels ();
 		}

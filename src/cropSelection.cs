@@ -113,6 +113,7 @@ public class cropSelection : MonoBehaviour {
     public void animsDelay()
     {
         for (int i = 0; i < uiAnims.Length; i++) { 
+            uiAnims[i].enabled = true;
         }
     }
     void Update()
