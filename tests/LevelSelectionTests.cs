@@ -13,7 +13,7 @@ public class LevelSelectionTests : Screen
         return LevelSelection.instance;
     }
 
-    static bool[] Open(LevelSelection screen) => screen.levels.Select(level => level.GetComponent<Button>().interactable).ToArray();
+    static bool[] Interactable(LevelSelection screen) => screen.levels.Select(level => level.GetComponent<Button>().interactable).ToArray();
 
     static int Page(LevelSelection screen) => screen.nextBtn.activeSelf ? (screen.prevBtn.activeSelf ? 2 : 1) : 3;
 
@@ -26,8 +26,8 @@ public class LevelSelectionTests : Screen
         Time.timeScale = 0;
         var screen = Open(count);
         Assert.Equal(page, Page(screen));
-        Assert.Equal(Enumerable.Range(0, 10).Select(i => i <= count), Open(screen));
-        Assert.Equal(Open(screen), screen.levels.Select(level => level.GetComponent<Text>().enabled));
+        Assert.Equal(Enumerable.Range(0, 10).Select(i => i <= count), Interactable(screen));
+        Assert.Equal(Interactable(screen), screen.levels.Select(level => level.GetComponent<Text>().enabled));
         Assert.Equal(count < 9, screen.unLockLevelsBtn.GetComponent<Button>().interactable);
         Assert.Equal(1, Time.timeScale);
         Engine.Wait(0.3f);
@@ -78,7 +78,7 @@ public class LevelSelectionTests : Screen
         var screen = Open(0);
         WatchVideo(screen);
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockLevelsCorn"));
-        Assert.Equal(new[] { true, true, false }, Open(screen).Take(3));
+        Assert.Equal(new[] { true, true, false }, Interactable(screen).Take(3));
         Assert.True(screen.levelsDlg.activeSelf);
         Assert.False(screen.videoDlg.activeSelf);
         Assert.Equal(Scenes.Levels, Engine.scene);
@@ -90,7 +90,7 @@ public class LevelSelectionTests : Screen
         var screen = Open(8);
         WatchVideo(screen);
         Assert.Equal("true", PlayerPrefs.GetString("unLockCorn"));
-        Assert.True(Open(screen).All(open => open));
+        Assert.True(Interactable(screen).All(open => open));
         WatchVideo(screen);
         Assert.Equal(9, PlayerPrefs.GetInt("UnlockLevelsCorn"));
     }
@@ -104,7 +104,7 @@ public class LevelSelectionTests : Screen
         Store.paid = paid;
         screen.unlockAllLevels();
         Assert.Equal(paid ? 9 : 2, PlayerPrefs.GetInt("UnlockLevelsCorn"));
-        Assert.Equal(paid, Open(screen)[9]);
+        Assert.Equal(paid, Interactable(screen)[9]);
         Assert.Equal(!paid, screen.unLockLevelsBtn.GetComponent<Button>().interactable);
     }
 
