@@ -8,6 +8,7 @@ public class FinishTests : Screen
     {
         PlayerPrefs.SetString("Crop", "rice");
         PlayerPrefs.SetInt("UnlockLevelsrice", 2);
+        PlayerPrefs.SetInt("currentLevel", 2);
         Engine.Load(Scenes.Level);
         var finish = Find("finish");
 
@@ -19,6 +20,12 @@ public class FinishTests : Screen
         Engine.Trigger(finish, Collider("Player"));
         Assert.True(GamePlayUI.instance.levelCompletePanel.activeSelf);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevelsrice"));
+
+        // Entering again, or finishing a level already completed, unlocks nothing more.
+        Engine.Trigger(finish, Collider("Player"));
+        PlayerPrefs.SetInt("currentLevel", 0);
+        Engine.Trigger(finish, Collider("Player"));
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevelsrice"));
     }
 
