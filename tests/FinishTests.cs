@@ -25,7 +25,8 @@ public class FinishTests : Screen
         // Entering again, or finishing a level already completed, unlocks nothing more.
         Engine.Trigger(finish, Collider("Player"));
         PlayerPrefs.SetInt("currentLevel", 0);
-        Engine.Trigger(finish, Collider("Player"));
+        Engine.Load(Scenes.Level);
+        Engine.Trigger(Find("finish"), Collider("Player"));
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevelsrice"));
     }
 
