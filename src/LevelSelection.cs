@@ -28,7 +28,7 @@ public class LevelSelection : MonoBehaviour {
 	public GameObject noVideoDlg;
 	public GameObject[] levels;
 
-	int counte;
+	int page;
 
 	public Animator[] uiAnims;
 
@@ -64,7 +64,7 @@ public class LevelSelection : MonoBehaviour {
 			Level8.SetActive (true);
 			Level9.SetActive (true);
 
-			counte = 1;
+			page = 1;
 			nextBtn.SetActive (true);
 			prevBtn.SetActive (false);
 		} 
@@ -79,7 +79,7 @@ public class LevelSelection : MonoBehaviour {
 			Level7.SetActive (true);
 			Level8.SetActive (true);
 			Level9.SetActive (true);
-			counte = 2;
+			page = 2;
 			nextBtn.SetActive (true);
 			prevBtn.SetActive (true);
 		} 
@@ -94,7 +94,7 @@ public class LevelSelection : MonoBehaviour {
 			Level7.SetActive (true);
 			Level8.SetActive (true);
 			Level9.SetActive (true);
-			counte = 3;
+			page = 3;
 			nextBtn.SetActive (false);
 			prevBtn.SetActive (true);
 		}
@@ -257,8 +257,8 @@ public class LevelSelection : MonoBehaviour {
 
 	public void nextBtnFtn()
 	{
-		if (counte < 3)  {
-			counte = counte + 1;
+		if (page < 3)  {
+			page = page + 1;
 			updateLevels ();
 		}
 		ButtonClick.instance.ClickSoundPlay();
@@ -267,8 +267,8 @@ public class LevelSelection : MonoBehaviour {
 	public void prevBtnFtn()
 	{
 		// This stops at page 1, as nextBtnFtn stops at page 3.
-		if (counte > 1) {
-			counte = counte - 1;
+		if (page > 1) {
+			page = page - 1;
 			updateLevels ();
 		}
 		ButtonClick.instance.ClickSoundPlay();
@@ -298,7 +298,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void updateLevels()
 	{
-		if (counte == 1) {
+		if (page == 1) {
 			
 			Level1.SetActive (true);
 			Level2.SetActive (true);
@@ -312,7 +312,7 @@ public class LevelSelection : MonoBehaviour {
 			nextBtn.SetActive (true);
 			prevBtn.SetActive (false);
 		}
-		else if (counte == 2) {
+		else if (page == 2) {
 			
 			Level1.SetActive (true);
 			Level2.SetActive (true);
@@ -326,7 +326,7 @@ public class LevelSelection : MonoBehaviour {
 			nextBtn.SetActive (true);
 			prevBtn.SetActive (true);
 		}
-		else if (counte == 3) {
+		else if (page == 3) {
 			
 			Level1.SetActive (true);
 			Level2.SetActive (true);
